@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Ralvoro.Google.Billing
+{
+    public enum GooglePurchaseState
+    {
+        PURCHASED,
+        CANCELED,
+        REFUNDED,
+    }
+}
