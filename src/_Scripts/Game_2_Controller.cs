@@ -43,40 +43,40 @@ public class Game_2_Controller : MonoBehaviour
         GetStertPlace ();
         Mix ();
         Levels.Level pic = Levels.GetNext();
-        fon.sprite = Resources.Load(pic.l_fon, typeof(GameObject)) as Sprite;
+        fon.sprite = Resources.Load(pic.l_fon, typeof(Sprite)) as Sprite;
         if (CountItem == 4) 
         {
-            insert1.sprite = Resources.Load(pic.l_in1, typeof(GameObject)) as Sprite;
-            insert2.sprite = Resources.Load(pic.l_in2, typeof(GameObject)) as Sprite;
-            insert3.sprite = Resources.Load(pic.l_in3, typeof(GameObject)) as Sprite;
-            insert4.sprite = Resources.Load(pic.l_in4, typeof(GameObject)) as Sprite;
-            place1.sprite = Resources.Load(pic.l_pl1, typeof(GameObject)) as Sprite;
-            place2.sprite = Resources.Load(pic.l_pl2, typeof(GameObject)) as Sprite;
-            place3.sprite = Resources.Load(pic.l_pl3, typeof(GameObject)) as Sprite;
-            place4.sprite = Resources.Load(pic.l_pl4, typeof(GameObject)) as Sprite;
+            insert1.sprite = Resources.Load(pic.l_in1, typeof(Sprite)) as Sprite;
+            insert2.sprite = Resources.Load(pic.l_in2, typeof(Sprite)) as Sprite;
+            insert3.sprite = Resources.Load(pic.l_in3, typeof(Sprite)) as Sprite;
+            insert4.sprite = Resources.Load(pic.l_in4, typeof(Sprite)) as Sprite;
+            place1.sprite = Resources.Load(pic.l_pl1, typeof(Sprite)) as Sprite;
+            place2.sprite = Resources.Load(pic.l_pl2, typeof(Sprite)) as Sprite;
+            place3.sprite = Resources.Load(pic.l_pl3, typeof(Sprite)) as Sprite;
+            place4.sprite = Resources.Load(pic.l_pl4, typeof(Sprite)) as Sprite;
         }
            
         if (CountItem == 3) 
         {
-            insert1.sprite = Resources.Load(pic.l_in1, typeof(GameObject)) as Sprite;
-            insert2.sprite = Resources.Load(pic.l_in2, typeof(GameObject)) as Sprite;
-            insert3.sprite = Resources.Load(pic.l_in3, typeof(GameObject)) as Sprite;
+            insert1.sprite = Resources.Load(pic.l_in1, typeof(Sprite)) as Sprite;
+            insert2.sprite = Resources.Load(pic.l_in2, typeof(Sprite)) as Sprite;
+            insert3.sprite = Resources.Load(pic.l_in3, typeof(Sprite)) as Sprite;
             insert4.enabled = false;
-            place1.sprite = Resources.Load(pic.l_pl1, typeof(GameObject)) as Sprite;
-            place2.sprite = Resources.Load(pic.l_pl2, typeof(GameObject)) as Sprite;
-            place3.sprite = Resources.Load(pic.l_pl3, typeof(GameObject)) as Sprite;
+            place1.sprite = Resources.Load(pic.l_pl1, typeof(Sprite)) as Sprite;
+            place2.sprite = Resources.Load(pic.l_pl2, typeof(Sprite)) as Sprite;
+            place3.sprite = Resources.Load(pic.l_pl3, typeof(Sprite)) as Sprite;
             place4.enabled = false;
             place4.collider.enabled = false;
         }
            
         if (CountItem == 2) 
         {
-            insert1.sprite = Resources.Load(pic.l_in1, typeof(GameObject)) as Sprite;
-            insert2.sprite = Resources.Load(pic.l_in2, typeof(GameObject)) as Sprite;
+            insert1.sprite = Resources.Load(pic.l_in1, typeof(Sprite)) as Sprite;
+            insert2.sprite = Resources.Load(pic.l_in2, typeof(Sprite)) as Sprite;
             insert3.enabled = false;
             insert4.enabled = false;
-            place1.sprite = Resources.Load(pic.l_pl1, typeof(GameObject)) as Sprite;
-            place2.sprite = Resources.Load(pic.l_pl2, typeof(GameObject)) as Sprite;
+            place1.sprite = Resources.Load(pic.l_pl1, typeof(Sprite)) as Sprite;
+            place2.sprite = Resources.Load(pic.l_pl2, typeof(Sprite)) as Sprite;
             place3.enabled = false;
             place4.enabled = false;
             place3.collider.enabled = false;
