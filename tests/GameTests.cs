@@ -130,16 +130,16 @@ public class GameTests
     }
 
     [Fact]
-    public void MusicPausesAndPlays()
+    public void MusicPlaysAndPauses()
     {
         Scenes.Splash();
         MusicController music = Obj("Music").GetComponent<MusicController>();
-        music.mPause();
-        Assert.True(MusicController.IsStop);
-        Assert.False(Obj("Music").GetComponent<AudioSource>().isPlaying);
         music.mPlay();
         Assert.False(MusicController.IsStop);
         Assert.True(Obj("Music").GetComponent<AudioSource>().isPlaying);
+        music.mPause();
+        Assert.True(MusicController.IsStop);
+        Assert.False(Obj("Music").GetComponent<AudioSource>().isPlaying);
     }
 
     [Fact]
