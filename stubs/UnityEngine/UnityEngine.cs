@@ -244,7 +244,7 @@ namespace UnityEngine
             return true;
         }
 
-        internal static IEnumerable<Collider> Colliders()
+        internal static List<Collider> Colliders()
         {
             return objects.Where(g => g.active).Select(g => g.GetComponent<Collider>()).Where(c => c != null && c.enabled).ToList();
         }
@@ -252,7 +252,7 @@ namespace UnityEngine
         // As in Unity, a pair of boxes only triggers where one of the two has a Rigidbody.
         static void Triggers()
         {
-            List<Collider> boxes = Colliders().ToList();
+            List<Collider> boxes = Colliders();
             var now = new HashSet<Tuple<Collider, Collider>>();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
