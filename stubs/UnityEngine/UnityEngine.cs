@@ -265,8 +265,13 @@ namespace UnityEngine
 
         static void SendPair(Tuple<Collider, Collider> pair, string message)
         {
-            foreach (MonoBehaviour s in pair.Item1.gameObject.components.OfType<MonoBehaviour>().ToList()) if (Alive(s)) Send(s, message, pair.Item2);
-            foreach (MonoBehaviour s in pair.Item2.gameObject.components.OfType<MonoBehaviour>().ToList()) if (Alive(s)) Send(s, message, pair.Item1);
+            SendTo(pair.Item1, message, pair.Item2);
+            SendTo(pair.Item2, message, pair.Item1);
+        }
+
+        static void SendTo(Collider c, string message, Collider other)
+        {
+            foreach (MonoBehaviour s in c.gameObject.components.OfType<MonoBehaviour>().ToList()) if (Alive(s)) Send(s, message, other);
         }
 
         static List<MonoBehaviour> Scripts()
