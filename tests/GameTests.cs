@@ -27,13 +27,13 @@ public class GameTests
     public void EachLevelDealsMatchingPicturesAndHidesTheUnusedPieces()
     {
         Scenes.Splash();
-        // a fresh picture pool: the first ten levels (40 of the 42 pictures) must repeat none
+        // a fresh picture pool: the first ten levels (40 of the 42 pictures) must repeat none, and no level its own
         typeof(Game_2_Controller).GetNestedType("Levels", BindingFlags.NonPublic)
             .GetField("inUse", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new List<byte>());
         Game_2_Controller game = Scenes.Game2();
         var dealt = new List<string>();
         bool fewer = false, allAgain = false, shuffled = false;
-        for (int level = 0; level < 200; level++)
+        for (int level = 0; level < 2000; level++)
         {
             if (level > 0) game.NextLevel();
             Assert.InRange(game.CountItem, 2, 4);
@@ -51,7 +51,7 @@ public class GameTests
                 Assert.False(piece.GetComponent<PuzzleElementController>().m_SetInTrue);
                 Assert.Matches("^img([1-9]|[1-3][0-9]|4[0-2])$", piece.sprite.name);
                 Assert.Equal("ptr" + piece.sprite.name.Substring(3), place.sprite.name);
-                if (level < 10) Assert.DoesNotContain(piece.sprite.name, dealt);
+                Assert.DoesNotContain(piece.sprite.name, level < 10 ? dealt : dealt.Skip(dealt.Count - i + 1));
                 dealt.Add(piece.sprite.name);
             }
             if (game.CountItem == 4)

@@ -198,6 +198,7 @@ public class Game_2_Controller : MonoBehaviour
             for (byte i = 0; i < count; i++)
             {
                 fon = random.Next(4).ToString();
+                if (inUse.Count + 4 > countImage) inUse = new List<byte>();
                 SetImg(out im1, countImage);
                 SetImg(out im2, countImage);
                 SetImg(out im3, countImage);
@@ -214,6 +215,7 @@ public class Game_2_Controller : MonoBehaviour
         {
             string fon= random.Next(1, 4).ToString();
             string im1=null, im2=null, im3=null, im4=null;
+            if (inUse.Count + numImg > NumPict) inUse = new List<byte>();
             if(numImg>=1)SetImg(out im1, NumPict);
             if(numImg>=2)SetImg(out im2, NumPict);
             if(numImg>=3)SetImg(out im3, NumPict);
