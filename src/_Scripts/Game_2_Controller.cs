@@ -14,15 +14,15 @@ public class Game_2_Controller : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        starpPos = new Vector3[8];
-        starpPos[0] = insert1.transform.position;
-        starpPos[1] = insert2.transform.position;
-        starpPos[2] = insert3.transform.position;
-        starpPos[3] = insert4.transform.position;
-        starpPos[4] = place1.transform.position;
-        starpPos[5] = place2.transform.position;
-        starpPos[6] = place3.transform.position;
-        starpPos[7] = place4.transform.position;
+        startPos = new Vector3[8];
+        startPos[0] = insert1.transform.position;
+        startPos[1] = insert2.transform.position;
+        startPos[2] = insert3.transform.position;
+        startPos[3] = insert4.transform.position;
+        startPos[4] = place1.transform.position;
+        startPos[5] = place2.transform.position;
+        startPos[6] = place3.transform.position;
+        startPos[7] = place4.transform.position;
         NextLevel();
         
     }
@@ -40,7 +40,7 @@ public class Game_2_Controller : MonoBehaviour
     public void NextLevel()
     {
         CountItem = UnityEngine.Random.Range(2,5);
-        GetStertPlace ();
+        GetStartPlace ();
         Mix ();
         Levels.Level pic = Levels.GetNext();
         fon.sprite = Resources.Load(pic.l_fon, typeof(Sprite)) as Sprite;
@@ -105,10 +105,10 @@ public class Game_2_Controller : MonoBehaviour
                     counter += 1;
                 }
             }
-            place1.transform.position = starpPos[4 + m_Rand[0]];
-            place2.transform.position = starpPos[4 + m_Rand[1]];
-            place3.transform.position = starpPos[4 + m_Rand[2]];
-            place4.transform.position = starpPos[4 + m_Rand[3]];
+            place1.transform.position = startPos[4 + m_Rand[0]];
+            place2.transform.position = startPos[4 + m_Rand[1]];
+            place3.transform.position = startPos[4 + m_Rand[2]];
+            place4.transform.position = startPos[4 + m_Rand[3]];
             return;
         }
         if (CountItem == 2) 
@@ -119,16 +119,16 @@ public class Game_2_Controller : MonoBehaviour
             {
                 rem=1;
             }
-            place1.transform.position = new Vector3(starpPos[0+4+rem].x, starpPos[0+4+rem].y/3, starpPos[0+rem].z);
-            place2.transform.position = new Vector3(starpPos[0+4+num].x, starpPos[0+4+num].y/3, starpPos[0+num].z);
+            place1.transform.position = new Vector3(startPos[0+4+rem].x, startPos[0+4+rem].y/3, startPos[0+rem].z);
+            place2.transform.position = new Vector3(startPos[0+4+num].x, startPos[0+4+num].y/3, startPos[0+num].z);
             return;
         }
         if (CountItem == 3) 
         {
             Vector3[] pos_arr = new Vector3[3];
-            pos_arr[0] = new Vector3((starpPos[0+4].x + starpPos[1+4].x)/2,starpPos[0+4].y,starpPos[0+4].z);
-            pos_arr[1] = starpPos[2+4];
-            pos_arr[2] = starpPos[3+4];
+            pos_arr[0] = new Vector3((startPos[0+4].x + startPos[1+4].x)/2,startPos[0+4].y,startPos[0+4].z);
+            pos_arr[1] = startPos[2+4];
+            pos_arr[2] = startPos[3+4];
             int counter = 0;
             while (counter < 3)
             {
@@ -146,16 +146,16 @@ public class Game_2_Controller : MonoBehaviour
         } 
     }
     
-    private void GetStertPlace()
+    private void GetStartPlace()
     {
-        insert1.transform.position = starpPos[0];
-        insert2.transform.position = starpPos[1];
-        insert3.transform.position = starpPos[2];
-        insert4.transform.position = starpPos[3];
-        place1.transform.position = starpPos[4];
-        place2.transform.position = starpPos[5];
-        place3.transform.position = starpPos[6];
-        place4.transform.position = starpPos[7];
+        insert1.transform.position = startPos[0];
+        insert2.transform.position = startPos[1];
+        insert3.transform.position = startPos[2];
+        insert4.transform.position = startPos[3];
+        place1.transform.position = startPos[4];
+        place2.transform.position = startPos[5];
+        place3.transform.position = startPos[6];
+        place4.transform.position = startPos[7];
         insert1.transform.localScale = new Vector3(0.7f, 0.7f);
         insert2.transform.localScale = new Vector3(0.7f, 0.7f);
         insert3.transform.localScale = new Vector3(0.7f, 0.7f);
@@ -185,7 +185,7 @@ public class Game_2_Controller : MonoBehaviour
         place4.collider.enabled = true;
     }
 
-    Vector3[] starpPos;
+    Vector3[] startPos;
     class Levels
     {
         List<Level> levels;
@@ -256,13 +256,13 @@ public class Game_2_Controller : MonoBehaviour
 
         static bool InUse(byte num)
         {
-            bool IsNot = false;
-            foreach (byte usea in inUse)
+            bool isUsed = false;
+            foreach (byte used in inUse)
             {
-                if (usea == num)
-                    IsNot = true;
+                if (used == num)
+                    isUsed = true;
             }
-            return IsNot;
+            return isUsed;
         }
 
 
