@@ -221,9 +221,7 @@ public class Game_2_Controller : MonoBehaviour
             if(numImg>=3)SetImg(out im3, NumPict);
             if(numImg>=4)SetImg(out im4, NumPict);
 
-            Level level = new Level (0, fon, im1, im2, im3, im4);
-
-            return level;
+            return new Level (0, fon, im1, im2, im3, im4);
         }
 
 

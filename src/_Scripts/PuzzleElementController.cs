@@ -31,7 +31,6 @@ public class PuzzleElementController : MonoBehaviour
         }
       
         transform.localScale = new Vector3(1.2f, 1.2f, 1.4f);
-        transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
         return this;
     }
 
